@@ -44,6 +44,11 @@ public class BackgroundGenerator : MonoBehaviour
                 if (drawFaces) {
                         BackgroundFaces ();
                 }
+                // Each cloud moves from where it stands along the path set on its MovingClouds.
+                foreach (GameObject cloud in clouds) {
+                        MovingClouds movingCloud = cloud.GetComponent<MovingClouds> ();
+                        movingCloud.StartMoving (cloud.transform.position, movingCloud.endingPos, movingCloud.orientation, movingCloud.direction, movingCloud.speed);
+                }
         }
 
         private void BackgroundBushes () {

@@ -9,6 +9,14 @@ public class LevelStatisticsManager : MonoBehaviour {
 
 	public List <string> levels = new List<string>();
 
+	/// <summary>
+	/// Field positions in a level's statistics, as ReadStatisticField takes them.
+	/// </summary>
+	public static class StatisticFields {
+		public const int numberOfStarsPrevious = StaticValues.fieldPositionStars;
+		public const int numberOfDeaths = StaticValues.fieldPositionDeaths;
+	}
+
 	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);

@@ -79,6 +79,7 @@ public class StaticValues : MonoBehaviour {
 	public const float columnSpriteYsize = 30f; //Size of the column sprite;
 	public const float columnFitDistance = 26.2f; //Distance used to fit the columns on levels;
 	public const float hitSplashAnimationDuration = 0.4f; //Just the duration of the animation of the hit
+	public const float DegToRad = 3.1415926535897931f/180f; //Multiply degrees by it to get radians
 
 	/// <summary>
 	/// Prefix joined with an identifier to build a PlayerPrefs key.
