@@ -26,10 +26,13 @@ public class BenderRay : MonoBehaviour
                 activated = true;
                 ballTransform = benderTransform.GetComponent<BaseBender>().ball.transform;
                 StartCoroutine (DrawRay ());
+                // The ball's line of points is drawn toward the bender while the ray shows.
+                ballTransform.GetComponent<LineRendering> ().StartDrawingLine (benderTransform.gameObject, Color.white);
         }
 
         public void DeactivateRay () {
                 activated = false;
+                ballTransform.GetComponent<LineRendering> ().StopDrawingLine ();
                 gameObject.SetActive (false);
         }
 
