@@ -25,7 +25,7 @@ public static class Scenes
     // Interface: a menu is in place at its local origin; out of view it waits at one of these.
     static readonly Vector3 In = Vector3.zero;
     static readonly Vector3 Above = new Vector3(0, 1000, 0), Below = new Vector3(0, -1000, 0);
-    static readonly Vector3 Left = new Vector3(-1000, 0, 0), Right = new Vector3(1000, 0, 0);
+    static readonly Vector3 Right = new Vector3(1000, 0, 0);
 
     /// <summary>Registers the menu and the levels; call again after Engine.Reset.</summary>
     public static void Register()
@@ -48,7 +48,6 @@ public static class Scenes
 
         GameObject main = Obj("MainMenuPanel", null, "MainMenuPanel");
         main.AddComponent<Collider>().enabled = false;
-        TweenPosition mainTween = Slide(main, In, Left, tweens);
 
         GameObject levels = Obj("LevelsPanel");
         levels.AddComponent<Collider>().enabled = false;
@@ -59,10 +58,14 @@ public static class Scenes
         panels.backgroundUnlockedLvl = Art("level_unlocked");
         panels.backgroundLockedLvl = Art("level_locked");
 
-        // Play and Back swap the two panels; each tween turns back when it ends, and the panels'
-        // colliders block clicks while they move.
-        Navigation(Button("Play", main), mainTween, levelsTween).disableColl = true;
-        Navigation(Button("Back", levels), mainTween, levelsTween).disableColl = true;
+        // Play hides the main panel and slides the levels in, Back slides them out and shows it again;
+        // the tween turns back each time it ends, and the panel's collider blocks clicks while it moves.
+        InterfaceNavigationButton play = Navigation(Button("Play", main), levelsTween);
+        play.disableColl = true;
+        play.objectToDisable = main;
+        InterfaceNavigationButton back = Navigation(Button("Back", levels), levelsTween);
+        back.disableColl = true;
+        back.objectToEnable = main;
         Button("NextPanel", levels, Call(panels, "NextPanel"));
         Button("PreviousPanel", levels, Call(panels, "PreviousPanel"));
 

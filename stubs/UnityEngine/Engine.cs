@@ -44,8 +44,8 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Loads a scene at once, as the player does at its start.</summary>
-        public static void Start(int level) { LoadNow(level); }
+        /// <summary>Loads a scene at once, as the player does at its start (no OnLevelWasLoaded then).</summary>
+        public static void Start(int level) { LoadNow(level, false); }
 
         public static void PressKey(KeyCode key) { keysPressed.Add(key); }
 
@@ -102,7 +102,7 @@ namespace UnityEngine
             Broadcast("Update", null);
             ResumeCoroutines(false);
             Broadcast("LateUpdate", null);
-            if (pendingLevel >= 0) LoadNow(pendingLevel);
+            if (pendingLevel >= 0) LoadNow(pendingLevel, true);
         }
 
         public static void Collide(GameObject a, GameObject b, Vector2 point)
@@ -139,7 +139,7 @@ namespace UnityEngine
 
         /// <summary>Destroys what is not kept, builds the scene, then Awake, OnEnable and
         /// OnLevelWasLoaded; Start follows before the first Update.</summary>
-        static void LoadNow(int level)
+        static void LoadNow(int level, bool loadedMessage)
         {
             pendingLevel = -1;
             foreach (GameObject go in objects.ToArray())
@@ -153,7 +153,7 @@ namespace UnityEngine
             building = false;
             foreach (GameObject go in objects.Skip(first).ToList())
                 if (go.inScene && go.activeInHierarchy && !go.awoken) AwakeObject(go);
-            Broadcast("OnLevelWasLoaded", level);
+            if (loadedMessage) Broadcast("OnLevelWasLoaded", level);
         }
 
         static void Destroy(GameObject go)
