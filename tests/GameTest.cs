@@ -36,6 +36,12 @@ public abstract class GameTest : IDisposable
         if (Time.timeScale == 0) Do("click Continue", "wait 0.6");
     }
 
+    /// <summary>Saved statistics of levels 1, 2, ... as the game keeps them.</summary>
+    protected static void SaveLevels(params string[] entries)
+    {
+        for (int i = 0; i < entries.Length; i++) PlayerPrefs.SetString("level_" + (i + 1), entries[i]);
+    }
+
     protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
     protected static BallLife Ball { get { return Find<BallLife>("Ball"); } }

@@ -298,11 +298,6 @@ public class JobTests : GameTest
 
     // ---- helpers ----
 
-    static void SaveLevels(params string[] entries)
-    {
-        for (int i = 0; i < entries.Length; i++) PlayerPrefs.SetString("level_" + (i + 1), entries[i]);
-    }
-
     static GameObject Child(string parent, string path)
     {
         return GameObject.Find(parent).transform.Find(path).gameObject;

@@ -421,11 +421,6 @@ public class RuleTests : GameTest
 
     static AudioSource Music { get { return GameObject.FindGameObjectWithTag("LevelMusic").GetComponent<AudioSource>(); } }
 
-    static void SaveLevels(params string[] entries)
-    {
-        for (int i = 0; i < entries.Length; i++) PlayerPrefs.SetString("level_" + (i + 1), entries[i]);
-    }
-
     /// <summary>Saves levels 1 to n unlocked with no stars, the rest locked.</summary>
     static void UnlockLevels(int n)
     {
