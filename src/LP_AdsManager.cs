@@ -1,3 +1,4 @@
+// Stand-in for the ad network, which is not here (see README).
 using UnityEngine;
 
 /// <summary>
