@@ -22,6 +22,13 @@ public abstract class GameTest : IDisposable
     /// <summary>Loads the menu; prefs set before this are what the game finds saved.</summary>
     protected void Start() { Engine.Start(0); }
 
+    /// <summary>Loads the menu with the tutorial saved as done, so levels start without its pages.</summary>
+    protected void StartWithTutorialSeen()
+    {
+        PlayerPrefs.SetInt("tutorialSeen", 6);
+        Start();
+    }
+
     protected void Do(params string[] commands)
     {
         foreach (string command in commands) Assert.Null(Program.Run(command));

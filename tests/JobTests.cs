@@ -196,9 +196,8 @@ public class JobTests : GameTest
     public void DeleteData_ResetsLevelsTutorialAndAchievementsAndRefreshesPanels()
     {
         SaveLevels("1 1 3 2 ", "2 1 2 0 ", "3 1 1 4 ", "4 1 0 0 ", "5 0 0 0 ", "6 0 0 0 ");
-        PlayerPrefs.SetInt("tutorialSeen", 6);
         PlayerPrefs.SetInt("Achievement_2", 1);
-        Start();
+        StartWithTutorialSeen();
         Do("wait 1.1", "click DeleteData");
         Assert.Equal("1 1 0 0 ", PlayerPrefs.GetString("level_1"));
         Assert.Equal("4 0 0 0 ", PlayerPrefs.GetString("level_4"));

@@ -13,9 +13,8 @@ public class RuleTests : GameTest
     [Fact]
     public void StatisticField_WrittenInPlaceWhenItsLengthChanges()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
         SaveLevels("1 1 2 9 ", "2 0 0 0 ", "3 0 0 0 ", "4 0 0 0 ", "5 0 0 0 ", "6 0 0 0 ");
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Assert.Equal(9, Ball.numberOfDeaths);
         Assert.Equal(2, Ball.numberOfStarsPrevious);
@@ -65,9 +64,8 @@ public class RuleTests : GameTest
     [Fact]
     public void EndLevelSequence_UnlocksNextOnlyWithAStar()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
         SaveLevels("1 1 0 4 ", "2 0 0 0 ", "3 0 0 0 ", "4 0 0 0 ", "5 0 0 0 ", "6 0 0 0 ");
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
 
         // Saved without a star (no star ever earned): level 2 stays locked.
@@ -84,9 +82,8 @@ public class RuleTests : GameTest
     [Fact]
     public void NextFromLastLevel_UnlocksNothingPastIt()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
         UnlockLevels(6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(6);
         Do("enter Exit", "wait 0.6", "click NextLevel", "wait 0.1");
 
@@ -106,11 +103,10 @@ public class RuleTests : GameTest
     [InlineData(0, 0, 1, null, false, 1, 1)]                           // zero counts are no multiples
     public void FatalHit_DeathCounterBranches(int counter, int deaths, int gems, string ad, bool menu, int counterAfter, int deathsAfter)
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
         PlayerPrefs.SetInt("deathAdsCounter", counter);
         PlayerPrefs.SetInt("Gems", gems);
         SaveLevels("1 1 0 " + deaths + " ");
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         for (int i = 0; i < 4; i++) Do("hit 24.5 40", "wait 0.2");
         Do("wait 1");
@@ -134,8 +130,7 @@ public class RuleTests : GameTest
     [InlineData(24.4f, 49.9f, 0)]  // just inside
     public void OutOfBounds_KillsOnce(float x, float y, int deaths)
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Ball.transform.position = new Vector3(x, y, 0);
         Do("wait 1");
@@ -148,8 +143,7 @@ public class RuleTests : GameTest
     [Fact]
     public void WallHits_StarsFollowLivesAndOneImpactCostsOneLife()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Transform bar = GameObject.Find("StatsBar").transform.Find("Stars");
         for (int hit = 1; hit <= 3; hit++)
@@ -167,8 +161,7 @@ public class RuleTests : GameTest
     [Fact]
     public void BenderEntry_PrimaryWhileFreeSecondaryWhileAttached()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         ConnectionReceiver link = Find<ConnectionReceiver>("Ball");
         Push_PullBender pushPull = Find<Push_PullBender>("Push_PullBender");
@@ -208,8 +201,7 @@ public class RuleTests : GameTest
     [Fact]
     public void BenderExitAndRelease_OnlySecondaryDroppedAndPromotedOnRelease()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         ConnectionReceiver link = Find<ConnectionReceiver>("Ball");
         Push_PullBender pushPull = Find<Push_PullBender>("Push_PullBender");
@@ -243,8 +235,7 @@ public class RuleTests : GameTest
     [Fact]
     public void SwingBender_PushIgnoredWithinCoolDown()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Do("wait 2.5"); // the ball is let go and falls
         Rigidbody2D body = Ball.rigidbody2D;
@@ -270,8 +261,7 @@ public class RuleTests : GameTest
     [Fact]
     public void MomentumBender_MirrorsPositionAndReturnsFlippedVelocity()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Do("wait 2.5");
         Rigidbody2D body = Ball.rigidbody2D;
@@ -301,8 +291,7 @@ public class RuleTests : GameTest
     [Fact]
     public void PushPullBender_PullsAndPushesAtSpeed5()
     {
-        PlayerPrefs.SetInt("tutorialSeen", 6);
-        Start();
+        StartWithTutorialSeen();
         PlayLevel(1);
         Rigidbody2D body = Ball.rigidbody2D;
         Vector2 offset = (Vector2)Scenes.PushPull - (Vector2)Ball.transform.position;
