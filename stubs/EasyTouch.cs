@@ -15,11 +15,13 @@ public static class EasyTouch
 
     public static void RaiseTouchStart(int finger)
     {
+        UnityEngine.Engine.RunPendingStarts();
         if (On_TouchStart != null) On_TouchStart(new Gesture { fingerIndex = finger });
     }
 
     public static void RaiseTouchUp(int finger)
     {
+        UnityEngine.Engine.RunPendingStarts();
         if (On_TouchUp != null) On_TouchUp(new Gesture { fingerIndex = finger });
     }
 }

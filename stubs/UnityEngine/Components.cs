@@ -8,16 +8,14 @@ using System.Globalization;
 namespace UnityEngine
 {
     /// <summary>Falls with gravity 9.81 x gravityScale unless kinematic; a force acts over one fixed
-    /// step on its mass; velocity moves the position.</summary>
+    /// step on mass 1; velocity moves the position.</summary>
     public class Rigidbody2D : Component
     {
-        public const float Gravity = 9.81f;
         Vector2 force;
 
         public Vector2 velocity;
         public bool isKinematic;
         public float gravityScale = 1;
-        public float mass = 1;
 
         public void AddForce(Vector2 f) { force += f; }
 
@@ -25,7 +23,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += (force / mass + new Vector2(0, -Gravity * gravityScale)) * dt;
+                velocity += (force + new Vector2(0, -9.81f * gravityScale)) * dt;
                 transform.position = transform.position + (Vector3)(velocity * dt);
             }
             force = Vector2.zero;
@@ -58,14 +56,26 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps what is set; no joint is simulated.</summary>
+    /// <summary>Holds its connected body at distance from its object: back on that circle, with the
+    /// velocity along the rope removed, after each physics step.</summary>
     public class SpringJoint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
         public float distance;
+
+        internal void Hold()
+        {
+            if (!connectedBody) return;
+            Vector2 rope = (Vector2)(connectedBody.transform.position - transform.position);
+            if (rope.magnitude == 0) return;
+            Vector2 along = rope / rope.magnitude;
+            connectedBody.transform.position = transform.position + (Vector3)(along * distance);
+            Vector2 v = connectedBody.velocity;
+            connectedBody.velocity = v - along * (v.x * along.x + v.y * along.y);
+        }
     }
 
-    /// <summary>Keeps its parameters by hash; a trigger reads as a true bool.</summary>
+    /// <summary>Keeps its parameters by hash; a trigger is kept as a true bool.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
@@ -81,15 +91,6 @@ namespace UnityEngine
         public void SetInteger(int id, int value) { parameters[id] = value; }
         public void SetBool(int id, bool value) { parameters[id] = value; }
         public void SetTrigger(int id) { parameters[id] = true; }
-        public float GetFloat(int id) { return Get(id, 0f); }
-        public int GetInteger(int id) { return Get(id, 0); }
-        public bool GetBool(int id) { return Get(id, false); }
-
-        T Get<T>(int id, T fallback)
-        {
-            object value;
-            return parameters.TryGetValue(id, out value) && value is T ? (T)value : fallback;
-        }
     }
 
     /// <summary>Blank art: a name and, for sound, a length in seconds.</summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
-        static bool prefabBuilding;
         static int frame;
         static int pendingLevel = -1;
         static float fixedClock;
@@ -37,9 +36,7 @@ namespace UnityEngine
         /// <summary>An object kept out of the scene, to be copied by Instantiate; never found or run.</summary>
         public static GameObject Prefab(string name)
         {
-            prefabBuilding = true;
             GameObject go = new GameObject(name);
-            prefabBuilding = false;
             go.prefab = true;
             return go;
         }
@@ -47,7 +44,11 @@ namespace UnityEngine
         /// <summary>Loads a scene at once, as the player does at its start (no OnLevelWasLoaded then).</summary>
         public static void Start(int level) { LoadNow(level, false); }
 
-        public static void PressKey(KeyCode key) { keysPressed.Add(key); }
+        public static void PressKey(KeyCode key)
+        {
+            RunPendingStarts();
+            keysPressed.Add(key);
+        }
 
         public static void LoadPrefs(string path) { PlayerPrefs.Load(path); }
 
@@ -87,7 +88,7 @@ namespace UnityEngine
             keysDown.UnionWith(keysPressed);
             keysPressed.Clear();
             Time.Advance(FrameTime);
-            RunStarts();
+            RunPendingStarts();
             fixedClock += Time.deltaTime;
             while (fixedClock >= FrameTime * 0.999f)
             {
@@ -98,30 +99,45 @@ namespace UnityEngine
                 ResumeCoroutines(true);
             }
             Time.deltaTime = FrameTime * Time.timeScale;
-            RunStarts();
+            RunPendingStarts();
             Broadcast("Update", null);
             ResumeCoroutines(false);
             Broadcast("LateUpdate", null);
             if (pendingLevel >= 0) LoadNow(pendingLevel, true);
         }
 
-        public static void Collide(GameObject a, GameObject b, Vector2 point)
+        /// <summary>The ball's contact with a wall; none for a kinematic body or a trigger, as in the
+        /// engine. Returns whether it was made.</summary>
+        public static bool Collide(GameObject a, GameObject b, Vector2 point)
         {
+            RunPendingStarts();
+            if (a.rigidbody2D.isKinematic || a.collider2D.isTrigger) return false;
             a.SendMessage("OnCollisionEnter2D", new Collision2D(b, point));
             b.SendMessage("OnCollisionEnter2D", new Collision2D(a, point));
+            return true;
         }
 
-        public static void TriggerEnter(GameObject trigger, GameObject other)
+        /// <summary>One enter per entry: false when other is already inside.</summary>
+        public static bool TriggerEnter(GameObject trigger, GameObject other)
         {
+            RunPendingStarts();
+            if (Inside(trigger, other)) return false;
             triggers.Add(new KeyValuePair<GameObject, GameObject>(trigger, other));
             SendTrigger("OnTriggerEnter2D", trigger, other);
+            return true;
         }
 
-        public static void TriggerExit(GameObject trigger, GameObject other)
+        /// <summary>False when other is not inside.</summary>
+        public static bool TriggerExit(GameObject trigger, GameObject other)
         {
+            RunPendingStarts();
+            if (!Inside(trigger, other)) return false;
             triggers.RemoveAll(p => p.Key == trigger && p.Value == other);
             SendTrigger("OnTriggerExit2D", trigger, other);
+            return true;
         }
+
+        static bool Inside(GameObject trigger, GameObject other) { return triggers.Exists(p => p.Key == trigger && p.Value == other); }
 
         static void SendTrigger(string message, GameObject trigger, GameObject other)
         {
@@ -132,7 +148,6 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             objects.Add(go);
-            go.prefab = prefabBuilding;
         }
 
         internal static void RequestLevel(int level) { pendingLevel = level; }
@@ -271,7 +286,9 @@ namespace UnityEngine
             return objects.FirstOrDefault(o => !o.destroyed && o.inScene && o.activeInHierarchy && match(o));
         }
 
-        static void RunStarts()
+        /// <summary>Input reaches a scene only after the pending Starts of its active objects have run:
+        /// each input calls this first.</summary>
+        public static void RunPendingStarts()
         {
             bool again = true;
             while (again)
@@ -305,9 +322,11 @@ namespace UnityEngine
 
         static void PhysicsStep()
         {
-            foreach (Rigidbody2D body in objects.Where(o => !o.destroyed && o.inScene && o.activeInHierarchy)
-                                                .Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b).ToList())
+            List<GameObject> live = objects.Where(o => !o.destroyed && o.inScene && o.activeInHierarchy).ToList();
+            foreach (Rigidbody2D body in live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b).ToList())
                 body.Step(FrameTime);
+            foreach (SpringJoint2D joint in live.Select(o => o.GetComponent<SpringJoint2D>()).Where(j => j && j.enabled))
+                joint.Hold();
             foreach (KeyValuePair<GameObject, GameObject> pair in triggers.ToList())
                 if (pair.Key && pair.Value && pair.Key.activeInHierarchy && pair.Value.activeInHierarchy)
                     SendTrigger("OnTriggerStay2D", pair.Key, pair.Value);

@@ -123,7 +123,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -195,17 +194,8 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        /// <summary>A child by name, or a path of names split by '/'.</summary>
-        public Transform Find(string name)
-        {
-            Transform current = this;
-            foreach (string part in name.Split('/'))
-            {
-                current = current.children.Find(c => c.gameObject.name == part);
-                if (current == null) return null;
-            }
-            return current;
-        }
+        /// <summary>A child by name.</summary>
+        public Transform Find(string name) { return children.Find(c => c.gameObject.name == name); }
 
         public void Rotate(Vector3 axis, float angle) { localEulerAngles = localAngles + axis * angle; }
 
