@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -10,10 +11,10 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const string Help = "commands: wait SECONDS | click NAME | touch 0|1 down|up | hit X Y | enter NAME | exit NAME | key escape | prefs | quit";
+    const string Help = "commands: wait SECONDS | click NAME | look [NAME] | touch 0|1 down|up | hit X Y | enter NAME | exit NAME | key escape | prefs | quit";
 
-    /// <summary>The interface layers the status line reports; a layer is shown when active and in
-    /// place at its local origin.</summary>
+    /// <summary>The interface layers the status line reports; a layer is shown when active and moving
+    /// or in place at its local origin.</summary>
     static readonly string[] Layers = { "LoadingScreen", "MainMenuPanel", "LevelsPanel", "TutorialPanel", "StatsBar", "OptionsMenu",
                                         "EndLevelMenu", "AvoidDeathMenu", "InterfaceAd", "InterfaceAdDone" };
 
@@ -53,10 +54,23 @@ public static class Program
                 return null;
             case "click":
                 if (rest.Length == 0) return "usage: click NAME";
+                Engine.RunPendingStarts();
                 target = GameObject.Find(rest);
                 if (!target) return "no active object named '" + rest + "'";
-                if (target.collider && !target.collider.enabled) return "'" + rest + "' cannot be clicked: its collider is off";
+                string blocked = Blocked(target);
+                if (blocked != null) return "'" + rest + "' cannot be clicked: " + blocked;
                 target.SendMessage("OnClick");
+                return null;
+            case "look":
+                Engine.RunPendingStarts();
+                if (rest.Length == 0)
+                {
+                    foreach (GameObject layer in ShownLayers()) Console.WriteLine(layer.name + ":" + Drawn(layer));
+                    return null;
+                }
+                target = GameObject.Find(rest);
+                if (!target) return "no active object named '" + rest + "'";
+                Console.WriteLine(Look(target));
                 return null;
             case "touch":
                 if (words.Length != 3 || (words[1] != "0" && words[1] != "1") || (words[2] != "down" && words[2] != "up"))
@@ -68,7 +82,7 @@ public static class Program
                 if (words.Length != 3 || !Number(words[1], out x) || !Number(words[2], out y)) return "usage: hit X Y";
                 GameObject wall = GameObject.FindGameObjectWithTag("Wall");
                 if (!Ball() || !wall) return "no ball and wall in this scene";
-                Engine.Collide(Ball(), wall, new Vector2(x, y));
+                if (!Engine.Collide(Ball(), wall, new Vector2(x, y))) return "no contact: the ball is kinematic or a trigger";
                 return null;
             case "enter":
             case "exit":
@@ -76,8 +90,8 @@ public static class Program
                 target = GameObject.Find(rest);
                 if (!target || !target.GetComponent<Collider2D>()) return "no active trigger named '" + rest + "'";
                 if (!Ball()) return "no ball in this scene";
-                if (words[0] == "enter") Engine.TriggerEnter(target, Ball());
-                else Engine.TriggerExit(target, Ball());
+                if (words[0] == "enter" && !Engine.TriggerEnter(target, Ball())) return "the ball is already inside '" + rest + "'";
+                if (words[0] == "exit" && !Engine.TriggerExit(target, Ball())) return "the ball is not inside '" + rest + "'";
                 return null;
             case "key":
                 if (rest != "escape") return "usage: key escape";
@@ -117,14 +131,69 @@ public static class Program
             s.AppendFormat(" | bender {0}, {1}, {2}", Name(link.baseBender), Name(link.secondaryBender), link.stillAttached ? "attached" : "free");
         }
         s.Append(" | shown:");
-        foreach (GameObject go in Engine.Objects.Where(o => Layers.Contains(o.name) && o.activeInHierarchy))
+        foreach (GameObject go in ShownLayers()) s.Append(" " + go.name + Shown(go));
+        return s.ToString();
+    }
+
+    static IEnumerable<GameObject> ShownLayers() { return Engine.Objects.Where(o => Layers.Contains(o.name) && Shown(o) != null); }
+
+    /// <summary>"(moving)" for a layer that moves, its panel for one in place, null when it is off the
+    /// screen.</summary>
+    static string Shown(GameObject layer)
+    {
+        if (!layer.activeInHierarchy) return null;
+        UITweener tween = layer.GetComponent<UITweener>();
+        if (tween && tween.enabled) return "(moving)";
+        return layer.transform.localPosition == Vector3.zero ? Panel(layer) : null;
+    }
+
+    /// <summary>Why a finger could not reach the object, or null: its collider is off, a parent's
+    /// enabled collider lies in front of it, or its interface layer is off the screen.</summary>
+    static string Blocked(GameObject target)
+    {
+        if (target.collider && !target.collider.enabled) return "its collider is off";
+        for (Transform parent = target.transform.parent; parent != null; parent = parent.parent)
+            if (parent.collider && parent.collider.enabled) return "'" + parent.name + "' lies in front of it";
+        for (Transform t = target.transform; t != null; t = t.parent)
+            if (Layers.Contains(t.name) && Shown(t.gameObject) == null) return "its layer '" + t.name + "' is off the screen";
+        return null;
+    }
+
+    /// <summary>What the active objects under a layer draw, in order: labels' text and sprites' art.</summary>
+    static string Drawn(GameObject layer)
+    {
+        StringBuilder s = new StringBuilder();
+        foreach (Transform child in layer.transform)
         {
-            UITweener tween = go.GetComponent<UITweener>();
-            if (tween && tween.enabled) s.Append(" " + go.name + "(moving)");
-            else if (go.transform.localPosition == Vector3.zero) s.Append(" " + go.name + Panel(go));
+            if (!child.gameObject.activeSelf) continue;
+            UILabel label = child.GetComponent<UILabel>();
+            UI2DSprite sprite = child.GetComponent<UI2DSprite>();
+            if (label && label.enabled) s.Append(" " + child.name + " \"" + label.text + "\"");
+            if (sprite && sprite.enabled && sprite.sprite2D) s.Append(" " + child.name + ":" + sprite.sprite2D.name);
+            s.Append(Drawn(child.gameObject));
         }
         return s.ToString();
     }
+
+    /// <summary>Position, rotation, scale and what the object's components draw.</summary>
+    static string Look(GameObject go)
+    {
+        Transform t = go.transform;
+        StringBuilder s = new StringBuilder();
+        s.AppendFormat(CultureInfo.InvariantCulture, "{0} at ({1:0.00}, {2:0.00}) rotation {3:0.#} scale ({4:0.##}, {5:0.##})", go.name,
+                       t.position.x, t.position.y, t.eulerAngles.z, t.localScale.x, t.localScale.y);
+        SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+        if (renderer) s.AppendFormat(CultureInfo.InvariantCulture, " | sprite {0} alpha {1:0.##}{2}", Art(renderer.sprite), renderer.color.a, renderer.enabled ? "" : " (off)");
+        UI2DSprite sprite = go.GetComponent<UI2DSprite>();
+        if (sprite) s.Append(" | sprite " + Art(sprite.sprite2D) + (sprite.enabled ? "" : " (off)"));
+        UILabel label = go.GetComponent<UILabel>();
+        if (label) s.Append(" | label \"" + label.text + "\"");
+        LineRenderer line = go.GetComponent<LineRenderer>();
+        if (line) s.Append(" | line " + (line.enabled ? "on, " + line.positions.Length + " points" : "off"));
+        return s.ToString();
+    }
+
+    static string Art(Sprite sprite) { return sprite ? sprite.name : "none"; }
 
     static string Name(Component c) { return c ? c.name : "-"; }
 

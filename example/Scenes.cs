@@ -47,7 +47,6 @@ public static class Scenes
         title.speed = 20;
 
         GameObject main = Obj("MainMenuPanel", null, "MainMenuPanel");
-        main.AddComponent<Collider>().enabled = false;
 
         GameObject levels = Obj("LevelsPanel");
         levels.AddComponent<Collider>().enabled = false;
@@ -115,10 +114,8 @@ public static class Scenes
 
     static void Level()
     {
-        // The menu's Instantiator makes these and keeps them; a level started directly makes its own.
-        if (!GameObject.FindGameObjectWithTag("AdsManager")) Object.Instantiate(AdsPrefab());
-        if (!GameObject.FindGameObjectWithTag("LevelMusic")) Object.Instantiate(MusicPrefab());
         TweenManager tweens = Shared();
+        Obj("GemManager", null, "GemManager").AddComponent<LP_Gems>();
         new GameObject("FpsDisplay").AddComponent<FpsDisplay>();
 
         Obj("StartingPoint", null, "StartingPoint", StartPoint.x, StartPoint.y);
@@ -166,7 +163,7 @@ public static class Scenes
         GameObject bar = StatsBar();
         Button("Pause", bar, Call(menus, "ToggleOptionsMenu"));
         EnableEveryplay record = Button("Record", bar).AddComponent<EnableEveryplay>();
-        record.enableSprite = Obj("RecordOn", bar).AddComponent<UI2DSprite>();
+        record.enableSprite = Sprite2D("RecordOn", bar, "record_on");
         record.enableSprite.enabled = false;
         Tutorial(tweens, bar.GetComponent<TweenPosition>());
         OptionsMenu(record);
@@ -176,7 +173,7 @@ public static class Scenes
 
         // One bender of each kind along the fall.
         Push_PullBender pushPull = Bender<Push_PullBender>("Push_PullBender", "PushPullRange", PushPull);
-        Obj("Eye", pushPull.gameObject).AddComponent<Push_PullBenderEye>();
+        Picture("Eye", pushPull.gameObject, "eye").AddComponent<Push_PullBenderEye>();
         SwingBender swing = Bender<SwingBender>("SwingBender", "SwingRange", Swing);
         swing.gameObject.AddComponent<SpringJoint2D>();
         swing.coolDown = 1;
@@ -221,8 +218,7 @@ public static class Scenes
 
     // ---- objects both kinds of scene hold ----
 
-    /// <summary>The tween manager, the audio manager with its sources, the gem manager and the frame
-    /// rate target.</summary>
+    /// <summary>The tween manager, the audio manager with its sources and the frame rate target.</summary>
     static TweenManager Shared()
     {
         GameObject audio = Obj("AudioManager", null, "AudioManager");
@@ -230,7 +226,6 @@ public static class Scenes
         for (int i = 0; i < 3; i++) sound.aSourcePool.Add(audio.AddComponent<AudioSource>());
         sound.ballAudioSource = audio.AddComponent<AudioSource>();
         sound.benderAudioSource = audio.AddComponent<AudioSource>();
-        Obj("GemManager", null, "GemManager").AddComponent<LP_Gems>();
         new GameObject("TargetFps").AddComponent<TargetFps>();
         return Obj("TweenManager", null, "TweenManager").AddComponent<TweenManager>();
     }
@@ -257,8 +252,8 @@ public static class Scenes
     /// <summary>Sound and music toggles, each with the sprite that shows it on.</summary>
     static void VolumeButtons(GameObject parent)
     {
-        Button("SoundButton", parent).AddComponent<SoundEffectsVolume>().enableSprite = Obj("SoundOn", parent).AddComponent<UI2DSprite>();
-        Button("MusicButton", parent).AddComponent<MusicVolume>().enableSprite = Obj("MusicOn", parent).AddComponent<UI2DSprite>();
+        Button("SoundButton", parent).AddComponent<SoundEffectsVolume>().enableSprite = Sprite2D("SoundOn", parent, "sound_on");
+        Button("MusicButton", parent).AddComponent<MusicVolume>().enableSprite = Sprite2D("MusicOn", parent, "music_on");
     }
 
     // ---- level pieces ----
@@ -488,8 +483,15 @@ public static class Scenes
     static Transform StarGrid(string name, GameObject parent, Sprite star)
     {
         GameObject grid = Obj(name, parent);
-        for (int i = 1; i <= 3; i++) Obj("Star_" + i, grid).AddComponent<UI2DSprite>().sprite2D = star;
+        for (int i = 1; i <= 3; i++) Sprite2D("Star_" + i, grid, star.name);
         return grid.transform;
+    }
+
+    static UI2DSprite Sprite2D(string name, GameObject parent, string art)
+    {
+        UI2DSprite sprite = Obj(name, parent).AddComponent<UI2DSprite>();
+        sprite.sprite2D = Art(art);
+        return sprite;
     }
 
     /// <summary>Hides its object once the scene has loaded, after the Awake lookups found it.</summary>
