@@ -48,7 +48,8 @@ public class JobTests : GameTest
         SaveLevels("1 1 3 0 ", "2 1 0 0 ", "3 0 0 0 ", "4 0 0 0 ", "5 0 0 0 ", "6 0 0 0 ");
         Start();
         Do("wait 1.1", "click Play", "wait 0.6", "click Level_2", "wait 0.3");
-        Assert.Equal(0, Application.loadedLevel); // the panel is still sliding away
+        Assert.Equal(0, Application.loadedLevel); // the panel is still sliding away, its collider in front
+        Assert.NotNull(Program.Run("click Level_1"));
         Do("wait 0.3");
         Assert.Equal(2, Application.loadedLevel);
         Assert.NotNull(GameObject.FindGameObjectWithTag("Ball"));
@@ -87,12 +88,15 @@ public class JobTests : GameTest
     {
         Start();
         PlayLevel(1);
-        Do("hit 24 40", "wait 0.2");
+        Assert.NotNull(Program.Run("hit 24 40")); // held: no contact
+        Do("wait 2.5", "hit 24 40", "wait 0.2");
         Assert.Equal(3, Ball.numberOfStarsCurrent);
         Do("hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2");
         Assert.Equal(1, Ball.numberOfStarsCurrent);
         Assert.Equal(new[] { "star_full", "star_empty", "star_empty" }, Stars("StatsBar", "Stars"));
-        Do("hit 24 40", "wait 0.6");
+        Do("hit 24 40", "wait 0.1");
+        Assert.NotNull(Program.Run("hit 24 40")); // dying: no contact, no second death
+        Do("wait 0.5");
         Assert.Equal(1, Ball.numberOfDeaths);
         Assert.Equal("1", Find<UILabel>("DeathsLabel").text);
         Assert.Equal(4, Ball.currentLife);
@@ -109,8 +113,25 @@ public class JobTests : GameTest
     {
         Start();
         PlayLevel(1);
-        Do("wait 2.5", "enter PushPullRange");
+        // The swing hangs the ball at its catch distance: it swings past the bender and back,
+        // finger 1 pushes it along the swing, release lets it fall.
+        Do("wait 4.5", "enter SwingRange", "touch 0 down", "wait 0.1");
         ConnectionReceiver link = Ball.GetComponent<ConnectionReceiver>();
+        float rope = GameObject.Find("SwingBender").GetComponent<SpringJoint2D>().distance;
+        Assert.True(link.stillAttached);
+        Do("wait 0.4");
+        Assert.True(Ball.transform.position.x < Scenes.Swing.x);
+        Assert.Equal(rope, Vector2.Distance(Ball.transform.position, Scenes.Swing), 3);
+        Do("wait 1.2");
+        Assert.True(Ball.transform.position.x > Scenes.Swing.x);
+        Assert.Equal(rope, Vector2.Distance(Ball.transform.position, Scenes.Swing), 3);
+        float speed = Ball.rigidbody2D.velocity.magnitude;
+        Do("touch 1 down", "touch 1 up", "wait 0.05");
+        Assert.True(Ball.rigidbody2D.velocity.magnitude > speed + 3);
+        Do("touch 0 up", "wait 0.3");
+        Assert.True(Vector2.Distance(Ball.transform.position, Scenes.Swing) > rope + 1);
+
+        Do("enter PushPullRange");
         Assert.Equal("Push_PullBender", link.baseBender.name);
         Assert.True(Child("Push_PullBender", "ActivationGlow").activeSelf);
         // Finger 0 holds: pulled in at speed 5; finger 1 pushes out.
@@ -140,11 +161,11 @@ public class JobTests : GameTest
     {
         Start();
         PlayLevel(1);
-        Do("hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "enter Exit", "wait 0.6");
+        Do("wait 2.5", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "enter Exit", "wait 0.6");
         Assert.Equal(Vector3.zero, GameObject.Find("EndLevelMenu").transform.localPosition);
         Assert.Equal(new[] { "star_full", "star_full", "star_empty" }, Stars("EndLevelMenu", "Stars"));
         Assert.True(Ball.rigidbody2D.isKinematic); // stopped in the exit
-        Do("click Retry", "wait 0.6");
+        Do("click Retry", "wait 0.6", "exit Exit");
         Assert.Equal(Scenes.StartPoint, Ball.transform.position);
         Assert.Equal(0, Ball.numberOfDeaths);
         Do("wait 3", "enter Exit", "wait 0.6");
@@ -182,7 +203,7 @@ public class JobTests : GameTest
         PlayerPrefs.SetInt("Gems", 1);
         Start();
         PlayLevel(1);
-        Do("hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.6");
+        Do("wait 2.5", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.6");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(Vector3.zero, GameObject.Find("AvoidDeathMenu").transform.localPosition);
         Do("click Revive_Button", "wait 0.6");
@@ -190,6 +211,7 @@ public class JobTests : GameTest
         Assert.Equal(3, Ball.currentLife);
         Assert.Equal(3, Ball.numberOfDeaths); // not counted as a death
         Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
+        Assert.NotNull(Program.Run("click Revive_Button")); // the menu has left the screen
     }
 
     [Fact]
@@ -215,7 +237,7 @@ public class JobTests : GameTest
         PlayLevel(1);
         Do("click Record");
         Assert.True(Find<UI2DSprite>("RecordOn").enabled);
-        Do("click Pause", "click Community", "click Back", "wait 0.3");
+        Do("click Pause", "click Community", "click Back", "wait 2.8");
         Do("hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.6");
         Assert.Equal(2, Count("[everyplay] recording started"));
         Do("enter Exit", "wait 0.6", "click EveryplayButton", "click Watch");
@@ -232,7 +254,7 @@ public class JobTests : GameTest
     public void Themes_ThemeButtonCyclesThemedSprites()
     {
         Start();
-        Do("wait 0.1", "click Theme");
+        Do("click Theme"); // before any frame: the Starts have run first
         Assert.Equal("background_theme2", Find<SpriteRenderer>("MenuBackground").sprite.name);
         Do("click Theme");
         Assert.Equal("background_theme1", Find<SpriteRenderer>("MenuBackground").sprite.name);
@@ -245,7 +267,7 @@ public class JobTests : GameTest
         float titleY = GameObject.Find("Title").transform.position.y;
         Do("wait 1.1", "click Play", "wait 0.2");
         Assert.Null(GameObject.Find("MainMenuPanel"));
-        Assert.True(GameObject.Find("LevelsPanel").collider.enabled); // blocks clicks while moving
+        Assert.NotNull(Program.Run("click Back")); // the panel's collider blocks clicks while it moves
         Do("wait 0.4");
         Assert.Equal(Vector3.zero, GameObject.Find("LevelsPanel").transform.localPosition);
         Assert.False(GameObject.Find("LevelsPanel").collider.enabled);

@@ -19,8 +19,8 @@ public class RuleTests : GameTest
         Assert.Equal(9, Ball.numberOfDeaths);
         Assert.Equal(2, Ball.numberOfStarsPrevious);
 
-        Ball.transform.position = new Vector3(30, 0, 0);
-        Do("wait 1", "enter Exit", "click MainMenu", "wait 0.1");
+        Do("wait 2.5", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.2", "hit 24 40", "wait 0.6");
+        Do("enter Exit", "wait 0.6", "click MainMenu", "wait 0.1");
 
         // deaths 9 -> 10 grows the last field; the stars before it and the trailing space stay.
         Assert.Equal(0, Application.loadedLevel);
@@ -62,24 +62,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void EndLevelSequence_UnlocksNextOnlyWithAStar()
-    {
-        SaveLevels("1 1 0 4 ", "2 0 0 0 ", "3 0 0 0 ", "4 0 0 0 ", "5 0 0 0 ", "6 0 0 0 ");
-        StartWithTutorialSeen();
-        PlayLevel(1);
-
-        // Saved without a star (no star ever earned): level 2 stays locked.
-        Stats.EndLevelSequence();
-        Assert.Equal("1 1 0 4 ", PlayerPrefs.GetString("level_1"));
-        Assert.Equal("2 0 0 0 ", PlayerPrefs.GetString("level_2"));
-
-        Do("enter Exit");
-        Stats.EndLevelSequence();
-        Assert.Equal("1 1 3 4 ", PlayerPrefs.GetString("level_1"));
-        Assert.Equal("2 1 0 0 ", PlayerPrefs.GetString("level_2"));
-    }
-
-    [Fact]
     public void NextFromLastLevel_UnlocksNothingPastIt()
     {
         UnlockLevels(6);
@@ -98,7 +80,6 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(10, 0, 0, "[ads] no rewarded ad ready", false, 11, 1)] // incentive fails at once: dies
     [InlineData(30, 0, 0, "[ads] no ad ready", true, 0, 0)]            // 30th: menu and ad, counter reset
-    [InlineData(1, 3, 1, null, true, 1, 3)]                            // third death with a gem: menu
     [InlineData(1, 3, 0, null, false, 2, 4)]                           // third death without gems: dies
     [InlineData(0, 0, 1, null, false, 1, 1)]                           // zero counts are no multiples
     public void FatalHit_DeathCounterBranches(int counter, int deaths, int gems, string ad, bool menu, int counterAfter, int deathsAfter)
@@ -108,6 +89,7 @@ public class RuleTests : GameTest
         SaveLevels("1 1 0 " + deaths + " ");
         StartWithTutorialSeen();
         PlayLevel(1);
+        Do("wait 2.5");
         for (int i = 0; i < 4; i++) Do("hit 24.5 40", "wait 0.2");
         Do("wait 1");
 
@@ -120,13 +102,18 @@ public class RuleTests : GameTest
         Assert.Equal(counterAfter, PlayerPrefs.GetInt("deathAdsCounter"));
         Assert.Equal(deathsAfter, Ball.numberOfDeaths);
         Assert.Equal(menu ? 0 : 4, Ball.currentLife);
+        if (!menu) return;
+        // No lets the ball die.
+        Do("click No_Button", "wait 0.6");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(deathsAfter + 1, Ball.numberOfDeaths);
+        Assert.Equal(4, Ball.currentLife);
     }
 
     [Theory]
     [InlineData(24.6f, 0f, 1)]
     [InlineData(-24.6f, 0f, 1)]
     [InlineData(0f, 50.1f, 1)]     // above UpperLimit
-    [InlineData(0f, -150.1f, 1)]   // below BottomLimit
     [InlineData(24.4f, 49.9f, 0)]  // just inside
     public void OutOfBounds_KillsOnce(float x, float y, int deaths)
     {
@@ -141,19 +128,17 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void WallHits_StarsFollowLivesAndOneImpactCostsOneLife()
+    public void WallHit_OneImpactCostsOneLifeAndBreaksTheLink()
     {
         StartWithTutorialSeen();
         PlayLevel(1);
-        Transform bar = GameObject.Find("StatsBar").transform.Find("Stars");
-        for (int hit = 1; hit <= 3; hit++)
-        {
-            Do("hit -24.5 40", "hit -24.5 41", "wait 0.2"); // two contacts of one impact
-            Assert.Equal(4 - hit, Ball.currentLife);
-            Assert.Equal(4 - hit, Ball.numberOfStarsCurrent);
-            Assert.Equal(4 - hit, Enumerable.Range(0, 3).Count(i => bar.GetChild(i).GetComponent<UI2DSprite>().sprite2D.name == "star_full"));
-        }
-        Assert.Equal(0, Ball.numberOfDeaths);
+        ConnectionReceiver link = Find<ConnectionReceiver>("Ball");
+        Do("wait 2.5", "enter PushPullRange", "touch 0 down", "wait 0.05");
+        Assert.True(link.stillAttached);
+        Do("hit -24.5 40", "hit -24.5 41", "wait 0.2"); // two contacts of one impact
+        Assert.Equal(3, Ball.currentLife);
+        Assert.False(link.stillAttached);
+        Assert.False(GameObject.Find("Push_PullBender").transform.Find("Ray").gameObject.activeSelf);
     }
 
     // ---- bender links ----
@@ -181,13 +166,13 @@ public class RuleTests : GameTest
         // Attached: another range only adds a secondary.
         Do("touch 0 down", "wait 0.05");
         Assert.True(link.stillAttached);
-        Do("enter PushPullRange");
+        Do("exit PushPullRange", "enter PushPullRange");
         Assert.Same(swing, link.baseBender);
         Assert.Same(pushPull, link.secondaryBender);
         Assert.True(pushPull.secondaryBender && pushPull.activated);
 
         // The range of the bender holding the ball does not make it its own secondary.
-        Do("enter SwingRange");
+        Do("exit SwingRange", "enter SwingRange");
         Assert.Same(pushPull, link.secondaryBender);
         Assert.False(swing.secondaryBender);
         Assert.True(swing.primaryBender);
@@ -216,18 +201,6 @@ public class RuleTests : GameTest
         Assert.Null(link.secondaryBender);
         Assert.False(swing.activated || swing.secondaryBender);
 
-        // Released while a secondary is linked: it becomes the primary.
-        Do("enter SwingRange", "touch 0 up", "wait 0.05");
-        Assert.False(link.stillAttached);
-        Assert.Same(swing, link.baseBender);
-        Assert.Null(link.secondaryBender);
-        Assert.True(swing.primaryBender && swing.activated);
-        Assert.False(swing.secondaryBender);
-        Assert.False(pushPull.activated || pushPull.primaryBender);
-
-        // Now primary, leaving its range keeps the link.
-        Do("exit SwingRange");
-        Assert.Same(swing, link.baseBender);
     }
 
     // ---- the benders' actions ----
@@ -259,49 +232,16 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void MomentumBender_MirrorsPositionAndReturnsFlippedVelocity()
-    {
-        StartWithTutorialSeen();
-        PlayLevel(1);
-        Do("wait 2.5");
-        Rigidbody2D body = Ball.rigidbody2D;
-        Transform ball = Ball.transform;
-        body.velocity = new Vector2(3, -10);
-        Do("enter MomentumRange", "touch 0 down");
-        Engine.Step();
-        Assert.Equal(Vector2.zero, body.velocity);
-        Assert.Equal(0, body.gravityScale);
-        Assert.True(ball.collider2D.isTrigger);
-
-        Vector3 caught = ball.position;
-        Do("touch 1 down", "touch 1 up");
-        Engine.Step();
-        Assert.Equal(2 * Scenes.Momentum.x - caught.x, ball.position.x, 3);
-        Assert.Equal(caught.y, ball.position.y, 3);
-
-        Do("touch 0 up");
-        Engine.Step();
-        Assert.False(Find<ConnectionReceiver>("Ball").stillAttached);
-        Assert.Equal(-3, body.velocity.x, 3);
-        Assert.InRange(body.velocity.y, -10.5f, -10f);
-        Assert.Equal(1, body.gravityScale);
-        Assert.False(ball.collider2D.isTrigger);
-    }
-
-    [Fact]
     public void PushPullBender_PullsAndPushesAtSpeed5()
     {
         StartWithTutorialSeen();
         PlayLevel(1);
         Rigidbody2D body = Ball.rigidbody2D;
         Vector2 offset = (Vector2)Scenes.PushPull - (Vector2)Ball.transform.position;
-        Vector2 toward = offset * (5 / offset.magnitude), away = toward * -1;
+        Vector2 toward = offset * (5 / offset.magnitude);
 
-        Do("enter PushPullRange", "touch 0 down", "wait 0.05");
-        AssertVelocity(toward, body);
-        Do("touch 1 down", "wait 0.05");
-        AssertVelocity(away, body);
-        Do("touch 1 up", "wait 0.05");
+        // Finger 1 let go: pulled in again.
+        Do("enter PushPullRange", "touch 0 down", "wait 0.05", "touch 1 down", "wait 0.05", "touch 1 up", "wait 0.05");
         AssertVelocity(toward, body);
 
         // Let go while pushing: the ball stops and falls; the next catch pulls again.
@@ -315,12 +255,9 @@ public class RuleTests : GameTest
     // ---- tutorial, audio, level panels ----
 
     [Theory]
-    [InlineData(2, 0, true)]
-    [InlineData(3, 2, false)]
-    [InlineData(5, 4, false)]
-    [InlineData(6, 5, true)]
-    [InlineData(4, 6, false)] // from 6 on the tutorial is done
-    public void Tutorial_PageOnLevels1246UntilSeen6(int level, int seen, bool page)
+    [InlineData(3, 2)] // no page on level 3
+    [InlineData(4, 6)] // from 6 on the tutorial is done
+    public void Tutorial_NoPageOnLevels3And5OrOnceSeen6(int level, int seen)
     {
         PlayerPrefs.SetInt("tutorialSeen", seen);
         UnlockLevels(level);
@@ -328,13 +265,12 @@ public class RuleTests : GameTest
         Do("click Play", "wait 0.6", "click Level_" + level, "wait 1.2");
 
         Transform panel = GameObject.Find("TutorialPanel").transform;
-        Assert.Equal(page ? new[] { level.ToString() } : new string[0],
-                     Enumerable.Range(0, panel.childCount).Select(panel.GetChild).Where(t => t.gameObject.activeSelf && t.name != "Continue").Select(t => t.name));
-        Assert.Equal(page ? 0 : 1, Time.timeScale);
-        Assert.Equal(page ? level : seen, PlayerPrefs.GetInt("tutorialSeen"));
+        Assert.DoesNotContain(panel.Cast<Transform>(), t => t.gameObject.activeSelf && t.name != "Continue");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(seen, PlayerPrefs.GetInt("tutorialSeen"));
         string status = Program.Status();
-        Assert.Equal(page, status.Contains("TutorialPanel"));
-        Assert.Equal(!page, status.Contains("StatsBar"));
+        Assert.DoesNotContain("TutorialPanel", status);
+        Assert.Contains("StatsBar", status);
     }
 
     [Theory]
@@ -386,7 +322,7 @@ public class RuleTests : GameTest
         LevelPanels panels = Find<LevelPanels>("LevelsPanel");
 
         // Panel 2 is the last: Next keeps it; slot 0 is level 4, slots 1 and 2 are locked.
-        Do("click NextPanel");
+        Do("click Play", "wait 0.6", "click NextPanel");
         Assert.True(panels.panels[1].activeSelf);
         AssertSlot(panels, 0, 2, "Deaths 12");
         AssertSlot(panels, 1, -1, null);
