@@ -144,7 +144,7 @@ public class RuleTests : GameTest
     // ---- bender links ----
 
     [Fact]
-    public void BenderEntry_PrimaryWhileFreeSecondaryWhileAttached()
+    public void BenderLinks_PrimaryWhileFreeSecondaryWhileAttachedOnlySecondaryDroppedOnExit()
     {
         StartWithTutorialSeen();
         PlayLevel(1);
@@ -181,26 +181,14 @@ public class RuleTests : GameTest
         Do("enter MomentumRange");
         Assert.Same(momentum, link.secondaryBender);
         Assert.False(pushPull.activated || pushPull.secondaryBender);
-    }
 
-    [Fact]
-    public void BenderExitAndRelease_OnlySecondaryDroppedAndPromotedOnRelease()
-    {
-        StartWithTutorialSeen();
-        PlayLevel(1);
-        ConnectionReceiver link = Find<ConnectionReceiver>("Ball");
-        Push_PullBender pushPull = Find<Push_PullBender>("Push_PullBender");
-        SwingBender swing = Find<SwingBender>("SwingBender");
-
-        Do("enter PushPullRange", "touch 0 down", "wait 0.05", "enter SwingRange");
-        Do("exit PushPullRange");
-        Assert.Same(pushPull, link.baseBender);
-        Assert.True(link.stillAttached && pushPull.activated);
-
+        // Leaving ranges: the primary stays linked, the secondary is dropped.
         Do("exit SwingRange");
+        Assert.Same(swing, link.baseBender);
+        Assert.True(link.stillAttached && swing.activated);
+        Do("exit MomentumRange");
         Assert.Null(link.secondaryBender);
-        Assert.False(swing.activated || swing.secondaryBender);
-
+        Assert.False(momentum.activated || momentum.secondaryBender);
     }
 
     // ---- the benders' actions ----
