@@ -63,7 +63,7 @@ public class FaceRand : MonoBehaviour
         /// stays 0.
         /// </summary>
         private int CheckTheSame (int lastIndex, int currentIndex, int maxValue) {
-                if (currentIndex == lastIndex) {
+                if (currentIndex == lastIndex && maxValue > 0) {
                         if (lastIndex != 0 && lastIndex != maxValue) {
                                 currentIndex--;
                         } else if (lastIndex == 0) {

@@ -12,6 +12,8 @@ public class NextLevelButton : MonoBehaviour {
 
     void OnClick()
     {
+        if (buttonPressed) return;
+        buttonPressed = true;
         // When ShowAd sets adFailed, the level moves on at once and the flag is cleared for the
         // next click.
         adsManager.ShowAd();

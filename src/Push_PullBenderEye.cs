@@ -17,7 +17,7 @@ public class Push_PullBenderEye : MonoBehaviour
         /// by 0.1.
         /// </summary>
         private void Update () {
-                angle = StaticValues.Point_Origin_XaxisAngle (ballTransform.position, selfTransform.position);
+                angle = StaticValues.Point_Origin_XaxisAngle (ballTransform.position, selfTransform.parent.position);
                 selfTransform.localPosition = new Vector2 
                         (Mathf.Cos (angle * StaticValues.DegToRad) * 0.17f, Mathf.Sin (angle * StaticValues.DegToRad) * 0.17f + 0.1f);
         }

@@ -36,7 +36,6 @@ public class ThemeManager : MonoBehaviour
         
         public void ChangeTheme () {
                 theme = GetNextTheme(theme);
-                // Throws if nobody has subscribed, since the delegate is then null.
-                ChangeThemeEvent(theme);
+                if (ChangeThemeEvent != null) ChangeThemeEvent(theme);
         }
 }

@@ -76,6 +76,13 @@ public class JobTests : GameTest
         Assert.Equal(GameObject.Find("Background_2").transform.position.y - 48, GameObject.Find("Background_1").transform.position.y);
         Assert.Equal(15, GameObject.Find("LevelGraphics").transform.childCount); // 5 bushes, 10 faces
         Assert.True(Find<SpriteRenderer>("Face_1").enabled);
+        // A face list of one sprite puts that sprite on every row.
+        FaceRand faces = Find<FaceRand>("FaceColumn");
+        faces.happyFaceList.RemoveAt(1);
+        faces.mediumFaceList.RemoveAt(1);
+        GameObject column = (GameObject)Object.Instantiate(faces.gameObject);
+        foreach (Transform side in column.transform)
+            foreach (Transform face in side) Assert.EndsWith("_1", face.GetComponent<SpriteRenderer>().sprite.name);
         // Trail points are laid behind the ball; old ones have faded and been put away.
         Transform[] points = GameObject.Find("LevelManager").transform.Cast<Transform>().ToArray();
         Assert.True(points.Length > 10);
