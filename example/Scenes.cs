@@ -483,7 +483,7 @@ public static class Scenes
     static Transform StarGrid(string name, GameObject parent, Sprite star)
     {
         GameObject grid = Obj(name, parent);
-        for (int i = 1; i <= 3; i++) Sprite2D("Star_" + i, grid, star.name);
+        for (int i = 1; i <= 3; i++) Obj("Star_" + i, grid).AddComponent<UI2DSprite>().sprite2D = star;
         return grid.transform;
     }
 
